@@ -45,8 +45,8 @@ namespace ConnectionTest
         {
             for (int i = 1; i < 200; i++)
             {
-                ClassB newA = new ClassB();
-                newA.DoIt();
+                ClassB newB = new ClassB();
+                newB.DoIt();
                 Console.WriteLine(i);
             }
             Console.ReadLine();
@@ -55,8 +55,8 @@ namespace ConnectionTest
         {
             for (int i = 1; i < 200; i++)
             {
-                ClassC newA = new ClassC();
-                newA.DoIt();
+                ClassC newC = new ClassC();
+                newC.DoIt();
                 Console.WriteLine(i);
             }
             Console.ReadLine();
